@@ -382,6 +382,21 @@ namespace QuaveNo
         bool AddAvailabilityRequest();
 
         /// <summary>
+        /// Loads the employee's leave requests into the view, one AddLeaveRequest call each.
+        /// </summary>
+        void LoadLeaveRequests(QuaveNo.Views.EmployeeAvailability view);
+
+        /// <summary>
+        /// Cancels a leave request. Returns true if successful.
+        /// </summary>
+        bool CancelLeaveRequest(EmployeeLeaveRequest request);
+
+        /// <summary>
+        /// Adds a leave request. Returns true if one was sent.
+        /// </summary>
+        bool AddLeaveRequest();
+
+        /// <summary>
         /// Resets the timer.
         /// </summary>
         void ResetTimer();

@@ -168,7 +168,7 @@ namespace QuaveNo.Database
             Kiosk k = new Kiosk();
             k.Id = new Guid(DBUtilities.ValueAs<byte[]>(reader, mapping["Id"], Guid.Empty.ToByteArray()));
             k.Name = DBUtilities.ValueAs<string>(reader, mapping["Name"], string.Empty);
-            k.Description = DBUtilities.ValueAs<string>(reader, mapping["Name"], string.Empty);
+            k.Description = DBUtilities.ValueAs<string>(reader, mapping["Description"], string.Empty);
             k.DisplaySummaryScreen = DBUtilities.ValueAs<bool>(reader, mapping["SummaryScreen"], false);
             k.AdminPin = DBUtilities.ValueAs<string>(reader, mapping["AdminPIN"], string.Empty);
             k.AdjustActivities = DBUtilities.ValueAs<bool>(reader, mapping["AdjustActivities"], false);

@@ -6,11 +6,11 @@ using System.Linq;
 using System.Windows.Forms;
 using log4net;
 using HAL.Configuration;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Data.SQLite;
-using Workforce.LorlaTor.Core;
-using Workforce.LorlaTor.Services;
-using Workforce.LorlaTor.Services.Interfaces;
+using Workforce.CEdge.Core;
+using Workforce.CEdge.Services;
+using Workforce.CEdge.Services.Interfaces;
 
 namespace QuaveNo.Database
 {

@@ -56,7 +56,6 @@ namespace QuaveNo.Reports
 
     private string RetrieveActuals()
     {
-      BaseDBManager dbManager = new BaseDBManager();
       
       StringBuilder sbData = new StringBuilder();
       IEnumerable<RosterDetailSummary> padData = mController.RetrieveEmployeeRosterSummary(this.m_weekEnding.Date, false);

@@ -5,9 +5,9 @@ using System.Windows.Forms;
 
 using log4net;
 
-using Workforce.LorlaTor.Core;
-using Workforce.LorlaTor.Services;
-using Workforce.LorlaTor.Services.Commands;
+using Workforce.CEdge.Core;
+using Workforce.CEdge.Services;
+using Workforce.CEdge.Services.Commands;
 using QuaveNo.Core;
 
 namespace QuaveNo.Views

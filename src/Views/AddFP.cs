@@ -12,7 +12,6 @@ namespace QuaveNo.Views
   public partial class AddFP : UserControl
   {
     private static readonly ILog log = LogManager.GetLogger(typeof(AddFP));
-    private AppData Data = new AppData();
 
     private EnrollmentControl enrollmentControll;
     private IKioskController mController;

@@ -5,16 +5,11 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Workforce.CEdge.Core;
-using Workforce.Telmerio.Employee.CEdge.Views.Helpers;
-using Workforce.Telmerio.Employee.CEdge.Kiosk.Helpers;
-using Workforce.CEdge.Core.Services.Messages.Employees;
-using Workforce.Helpers;
 using log4net;
 
 
 namespace QuaveNo.Views
 {
-    public delegate void AddNumberEmployeeInputHandler(String employeeNumber);
     public class AddNumber : UserControl
 	{
 		private IKioskController controller;

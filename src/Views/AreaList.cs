@@ -1,8 +1,7 @@
 using System;
-using Workforce;
 using HAL.Security;
-using Workforce.LorlaTor.Core;
-using Workforce.LorlaTor.Services;
+using Workforce.CEdge.Core;
+using Workforce.CEdge.Services;
 
 namespace QuaveNo.Views
 {

@@ -10,7 +10,6 @@ namespace QuaveNo.Views
   using System.Runtime.Versioning;
   using MyTimePicker;
   using QuaveNo.Core;
-  using Workforce.Devices;
 
   public partial class BreakManualEntryView : UserControl
   {

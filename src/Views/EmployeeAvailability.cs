@@ -3,8 +3,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using log4net;
 using C1.Win.C1FlexGrid;
-using Workforce.LorlaTor.Core;
-using Workforce.LorlaTor.Services;
+using Workforce.CEdge.Core;
+using Workforce.CEdge.Services;
 using QuaveNo;
 
 namespace QuaveNo.Views

@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using RENDALOR.Configuration;
 using Pabo.Calendar;
 using System.Runtime.CompilerServices;
-using Workforce.LorlaTor.Core;
-using Workforce.LorlaTor.Core.Rostering;
-using Workforce.LorlaTor.Services.Interfaces;
-using Workforce.Presenters;
+using Workforce.CEdge.Core;
+using Workforce.CEdge.Services.Interfaces;
 
 namespace QuaveNo.Views
 {
@@ -874,8 +871,6 @@ namespace QuaveNo.Views
             this.monthCalendar1.Header.TextColor = System.Drawing.Color.White;
             this.monthCalendar1.ImageList = this.imageListCalendar;
             this.monthCalendar1.Location = new System.Drawing.Point(0, 0);
-            this.monthCalendar1.MaxDate = new System.DateTime(2022, 5, 23, 11, 16, 40, 311);
-            this.monthCalendar1.MinDate = new System.DateTime(2002, 5, 23, 11, 16, 40, 311);
             this.monthCalendar1.Month.BackgroundImage = null;
             this.monthCalendar1.Month.BorderStyles.Normal = System.Windows.Forms.ButtonBorderStyle.Solid;
             this.monthCalendar1.Month.DateAlign = Pabo.Calendar.mcItemAlign.TopLeft;

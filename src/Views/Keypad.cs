@@ -67,10 +67,11 @@ namespace QuaveNo.Views
             if (this.ButtonClick != null)
             {
                 // The handler runs before the entry is cleared, so it can still read TextBoxValue.
-                // Nothing happens when no ButtonClick handler is attached.
+                // Nothing happens when no ButtonClick handler is attached. The entry is cleared
+                // before OK is disabled, because clearing raises TextChanged, which enables OK.
                 this.ButtonClick(this, e);
+                txtUserNumber.Text = "";
                 btnOK.Enabled = false;
-                txtUserNumber.Text = "";                
             }
         }
 

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Workforce.CEdge.Core;
-using Workforce.Views.Utility;
+using QuaveNo.Objects;
 using log4net;
 using C1.Win.C1FlexGrid;
 

@@ -102,12 +102,12 @@ namespace QuaveNo.Views
 			case 2:
 				k.deactivateButtons(true);
 				lblMessage.Text = "Please swipe card to enter...";
-				txtCardNumber.Focus();
 				txtCardNumber.Enabled = true;
 				// A zero-width text box stays focused and invisible, so it receives the swipe
-				// reader's keystrokes.
+				// reader's keystrokes. It is made visible first, as a hidden box cannot take focus.
 				txtCardNumber.Width = 0;
 				txtCardNumber.Visible = true;
+				txtCardNumber.Focus();
 				break;
 			//Proxy Band only
 			case 3:

@@ -478,11 +478,22 @@ namespace QuaveNo
             device.OnEmployeeVerification += Device_OnEmployeeVerification;
         }
 
+        /// <summary>
+        /// A device that cannot start (a serial port that will not open) is logged and left out;
+        /// the keypad still works.
+        /// </summary>
         public void StartInputDevices()
         {
             foreach (IEmployeeInputDevice device in mDevices)
             {
-                device.Start();
+                try
+                {
+                    device.Start();
+                }
+                catch (IOException ex)
+                {
+                    log.ErrorFormat("{0} did not start: {1}", device.GetType().Name, ex.Message);
+                }
             }
         }
 

@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using QuaveNo.Views;
+using Xunit;
+
+namespace QuaveNo.Tests
+{
+    /// <summary>
+    /// Starting the kiosk and signing in with a user number.
+    /// </summary>
+    public class StartTests
+    {
+        [Fact]
+        public void FirstStartBuildsAndFillsKioskDbAndShowsTheSignInScreen()
+        {
+            using (var kiosk = new KioskFixture().Start())
+            {
+                Assert.True(File.Exists(Path.Combine(kiosk.Folder, "kiosk.db")));
+                Assert.Equal(4L, kiosk.Scalar("SELECT COUNT(*) FROM Employee"));
+                Assert.Equal(0L, kiosk.Scalar("SELECT COUNT(*) FROM KioskActivityRequest"));
+                Assert.NotNull(kiosk.Scalar("SELECT ConfigValue FROM Config WHERE ConfigName = 'KIOSK' AND ConfigKey = 'SyncTime'"));
+                Assert.Equal("Staff room kiosk", kiosk.Controller.Kiosk.Description);
+                Assert.True(kiosk.Controller.IsOnline);
+                kiosk.ScreenAs<ScreenSaver>();
+            }
+        }
+
+        [Fact]
+        public void ADutyManagersNumberSignsInToTheManagersMenu()
+        {
+            using (var kiosk = new KioskFixture().Start())
+            {
+                kiosk.SignIn("1001");
+                var menu = kiosk.ScreenAs<Menu>();
+                Assert.Equal("Dana Manager", kiosk.Controller.Employee.ToString());
+                Assert.True(kiosk.Controller.SecurityManager.HasAccessTo(216));
+                Assert.True(KioskFixture.Field<System.Windows.Forms.Button>(menu, "btnCloseKiosk").Visible);
+            }
+        }
+
+        [Fact]
+        public void UnknownAndTerminatedNumbersAreRefused()
+        {
+            using (var kiosk = new KioskFixture().Start())
+            {
+                kiosk.SignIn("9999");
+                Assert.Equal("Invalid user number, try again", kiosk.Message);
+                kiosk.SignIn("1004");
+                Assert.Equal("Login relates to a terminated employee, try again", kiosk.Message);
+                Assert.Null(kiosk.Controller.Employee);
+                kiosk.ScreenAs<ScreenSaver>();
+            }
+        }
+
+        [Fact]
+        public void AKioskNotNamedLikeThisComputerDoesNotStart()
+        {
+            using (var kiosk = new KioskFixture(hq => KioskFixture.Kiosk(hq).Element("Name").Value = "ANOTHER-KIOSK"))
+            {
+                var error = Assert.Throws<InvalidOperationException>(() => kiosk.Controller.Start());
+                Assert.Contains(System.Windows.Forms.SystemInformation.ComputerName, error.Message);
+            }
+        }
+    }
+}

@@ -1,5 +1,6 @@
 // Stands in for DPCtlUruNet.IdentificationControl of the DigitalPersona U.are.U SDK (DPCtlUruNet.dll).
-// It captures when Scan is called or the control is clicked, instead of from a reader.
+// It captures once when identification starts (a finger is on the simulated reader while its sample file
+// is there), and again when Scan is called or the control is clicked.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,6 +30,11 @@ namespace DPCtlUruNet
         public void StartIdentification()
         {
             mIdentifying = true;
+            byte[] sample = mReader?.Capture();
+            if (sample != null)
+            {
+                Scan(sample);
+            }
         }
 
         public void StopIdentification()

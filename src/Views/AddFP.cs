@@ -80,14 +80,14 @@ namespace QuaveNo.Views
 
     private void DisplaySelectedEmployeeFingerprint()
     {
-      m_selectedEmployeeId = (Guid)empGrid["empID", empGrid.CurrentRow.Index].Value;
+      m_selectedEmployeeId = (Guid)empGrid["EmpID", empGrid.CurrentRow.Index].Value;
       int mask = mController.RetrieveEnrolledFingerMask(m_selectedEmployeeId);
       SetEnrolledMask(mask);
     }
 
     private void DisplaySelectedEmployeeFingerprint(int index)
     {
-      m_selectedEmployeeId = (Guid)empGrid["empID", index].Value;
+      m_selectedEmployeeId = (Guid)empGrid["EmpID", index].Value;
       int mask = mController.RetrieveEnrolledFingerMask(m_selectedEmployeeId);
       SetEnrolledMask(mask);
     }

@@ -124,7 +124,7 @@ namespace QuaveNo.Views
                 }
                 else
                 {
-                    Guid empID = (Guid)empGrid["empID", empGrid.CurrentRow.Index].Value;
+                    Guid empID = (Guid)empGrid["EmpID", empGrid.CurrentRow.Index].Value;
                     this.AddUserNumber(k.TextBoxValue, empID);
                     Application.DoEvents();
 
@@ -147,7 +147,7 @@ namespace QuaveNo.Views
             }
             else
             {
-                Guid empID = (Guid)empGrid["empID", empGrid.CurrentRow.Index].Value;
+                Guid empID = (Guid)empGrid["EmpID", empGrid.CurrentRow.Index].Value;
                 this.AddUserNumber(k.TextBoxValue, empID);
                 lblConfirmDetails.Text = "PIN Number added successfully!";
                 lblConfirmDetails.ForeColor = System.Drawing.Color.LimeGreen;

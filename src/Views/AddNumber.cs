@@ -57,7 +57,6 @@ namespace QuaveNo.Views
             if (proxyReader != null)
             {
                 proxyReader.OnEmployeeInput += new EmployeeInputEvent(proxyReader_OnEmployeeInput);
-                proxyReader.Start();
             }
             ShowKeyPad();
             k.btnOKResize(81, 265, 45, 100);

@@ -67,6 +67,11 @@ namespace QuaveNo.Views
             btnAvailability.Enabled = isOnline;
             btnCalendarAudit.Enabled = isOnline;
             btnSynchronise.Enabled = isOnline;
+            btnAddNumber.Enabled = isOnline;
+            btnAddCard.Enabled = isOnline;
+            btnAddFingerprint.Enabled = isOnline;
+            btnAvailablePins.Enabled = isOnline;
+            btnPinNumbers.Enabled = isOnline;
         }
 
         private void Unsubscribe(object sender, EventArgs e)

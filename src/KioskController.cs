@@ -584,14 +584,34 @@ namespace QuaveNo
             return RetrieveCurrentShifts().FirstOrDefault();
         }
 
+        /// <summary>
+        /// None while offline, or when head office has stopped answering since the last check.
+        /// </summary>
         public IEnumerable<RosterDetail> RetrieveCurrentShifts()
         {
             if (!IsOnline) return new RosterDetail[0];
-            return Hq<IRosterManager>().RetrieveCurrentShifts(Employee.Id, Kiosk.Site.Id, DateTime.Now);
+            try
+            {
+                return Hq<IRosterManager>().RetrieveCurrentShifts(Employee.Id, Kiosk.Site.Id, DateTime.Now);
+            }
+            catch (WebException)
+            {
+                SetOnline(false);
+                return new RosterDetail[0];
+            }
         }
 
+        /// <summary>
+        /// A clock on starts the shift the employee is scheduled for, where one is waiting.
+        /// </summary>
         public void ClockOn(ValidationParameters clockOnParameters)
         {
+            RosterDetail scheduled = RetrieveCurrentShifts().FirstOrDefault(s => !s.IsClockOnStarted());
+            if (scheduled != null)
+            {
+                clockOnParameters.CurrentShift.Id = scheduled.Id;
+                clockOnParameters.CurrentShift.DutyId = scheduled.DutyId;
+            }
             Record(clockOnParameters, clockOnParameters.ClockTime, TimeAttendanceType.ClockOn, false);
             DisplayScreenSaver();
         }

@@ -265,12 +265,16 @@ namespace Hq
 
         // Rosters
 
+        /// <summary>
+        /// The latest shift clocked on comes first, then those not started, latest first.
+        /// </summary>
         public IEnumerable<RosterDetail> RetrieveCurrentShifts(Guid employeeId, Guid siteId, DateTime at)
         {
             return Read(d => d.Rosters.Where(r => r.EmployeeId == employeeId).Select(r => ToDetail(d, r))
                 .Where(r => r.Area.SiteId == siteId && !r.IsClockedOff()
                     && (r.IsClockOnStarted() || r.RosterDetailDate.Date == at.Date || r.RosterDetailDate.Date == at.Date.AddDays(-1)))
-                .OrderByDescending(r => r.RosterDetailDate).ThenByDescending(r => r.Scheduled.Clock.Start).ToList());
+                .OrderByDescending(r => r.Actual.Clock.Start)
+                .ThenByDescending(r => r.RosterDetailDate).ThenByDescending(r => r.Scheduled.Clock.Start).ToList());
         }
 
         public IEnumerable<RosterDetailSummary> RetrieveRosterSummary(Guid employeeId, DateTime weekEnding, bool isScheduled)
@@ -289,8 +293,9 @@ namespace Hq
         }
 
         /// <summary>
-        /// A request without a roster id starts a new roster on the activity's date. Throws
-        /// InvalidOperationException when the activity does not fit the roster.
+        /// A request without a roster id starts a new roster on the activity's date; a clock on
+        /// gives the roster its area and duty. Throws InvalidOperationException when the activity
+        /// does not fit the roster.
         /// </summary>
         public RosterDetail RecordActivity(KioskActivityRequest request)
         {
@@ -327,6 +332,8 @@ namespace Hq
                             throw new InvalidOperationException("The shift is already clocked on.");
                         }
                         actual.Clock.Start = request.ActivityTime;
+                        stored.AreaId = request.AreaId;
+                        stored.DutyId = request.DutyCodeId;
                         break;
                     case TimeAttendanceType.BreakStart:
                         int next = Enumerable.Range(1, 3).FirstOrDefault(n => !roster.IsBreakStarted(n));

@@ -99,6 +99,8 @@ namespace QuaveNo.Tests
                 Choose(kiosk, "imgClockOff");
                 var view = kiosk.ScreenAs<BreakManualEntryView>();
                 Assert.Equal(owed.TimeOfDay, KioskFixture.Field<MyTimePicker.TimePicker>(view, "dtpStartBreak").Value);
+                var paid = KioskFixture.Field<CheckBox>(view, "chkPaid");
+                Assert.True(paid.Checked && paid.Enabled, "The owed break is paid, and the kiosk's PromptForBreakType lets it be changed");
                 KioskFixture.Click(view, "btnOK");
                 kiosk.ScreenAs<ScreenSaver>();
                 StoredTimes worker = Hq(kiosk).Rosters.Single(r => r.EmployeeId == new Guid(Worker)).Actual;

@@ -160,8 +160,8 @@ namespace QuaveNo.Database
         }
 
         /// <summary>
-        /// Column keys here must match KioskColumns. UpdateNumber and ConfigName are selected but
-        /// not read into the kiosk.
+        /// Column keys here must match KioskColumns. UpdateNumber is selected but not read into
+        /// the kiosk.
         /// </summary>
         public static Kiosk ReadKioskRow(DbDataReader reader, DatabaseOrdinalMapping mapping)
         {
@@ -178,6 +178,7 @@ namespace QuaveNo.Database
             k.DeviceType.Id = DBUtilities.ValueAs<int>(reader, mapping["DeviceType"], 0);
             k.PaperSize = DBUtilities.ValueAs<int>(reader, mapping["PaperSize"], 0);
             k.IsGenericTextPrinter = DBUtilities.ValueAs<bool>(reader, mapping["IsGenericTextPrinter"], false);
+            k.ConfigurationName = DBUtilities.ValueAs<string>(reader, mapping["ConfigName"], string.Empty);
             k.AutoViewUnreadMessages = DBUtilities.ValueAs<bool>(reader, mapping["AutoViewUnreadMessages"], false);
             // Only Site.Id is set here. Callers that join Area overwrite Site with the full row.
             k.Site.Id = new Guid(DBUtilities.ValueAs<byte[]>(reader, mapping["SiteId"], Guid.Empty.ToByteArray()));

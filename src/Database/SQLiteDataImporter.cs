@@ -364,12 +364,12 @@ namespace QuaveNo.Database
                 command.CommandText = @"INSERT INTO KioskParam(
                                             Id,Name,Description,SummaryScreen,EnableAvailabilityFunctions,
                                             AdminPIN,AdjustActivities,UpdateNumber,AllowMinimise,PrintSchedules,PrintActuals,
-                                            Timeout,DeviceType,PaperSize,IsGenericTextPrinter,AutoViewUnreadMessages,SiteId,
+                                            Timeout,DeviceType,PaperSize,IsGenericTextPrinter,ConfigName,AutoViewUnreadMessages,SiteId,
                                             PromptBreakType
                                             ) VALUES (
                                             @Id,@Name,@Description,@SummaryScreen,@EnableAvailabilityFunctions,
                                             @AdminPIN,@AdjustActivities,@UpdateNumber,@AllowMinimise,@PrintSchedules,@PrintActuals,
-                                            @Timeout,@DeviceType,@PaperSize,@IsGenericTextPrinter,@AutoViewUnreadMessages,@SiteId,
+                                            @Timeout,@DeviceType,@PaperSize,@IsGenericTextPrinter,@ConfigName,@AutoViewUnreadMessages,@SiteId,
                                             @PromptBreakType
                                             )";
                 command.Parameters.AddWithValue("@Id", kiosk.Id);
@@ -387,6 +387,7 @@ namespace QuaveNo.Database
                 command.Parameters.AddWithValue("@DeviceType", kiosk.DeviceType.Id);
                 command.Parameters.AddWithValue("@PaperSize", kiosk.PaperSize);
                 command.Parameters.AddWithValue("@IsGenericTextPrinter", kiosk.IsGenericTextPrinter);
+                command.Parameters.AddWithValue("@ConfigName", kiosk.ConfigurationName);
                 command.Parameters.AddWithValue("@AutoViewUnreadMessages", kiosk.AutoViewUnreadMessages);
                 command.Parameters.AddWithValue("@SiteId", kiosk.Site.Id);
                 command.Parameters.AddWithValue("@PromptBreakType", kiosk.PromptBreakTypes);

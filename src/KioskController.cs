@@ -862,9 +862,22 @@ namespace QuaveNo
 
         #region Messages
 
+        /// <summary>
+        /// False while offline, or when head office has stopped answering since the last check, so
+        /// that signing in goes on to the menu.
+        /// </summary>
         public bool HasUnreadMessages()
         {
-            return IsOnline && Hq<IEmployeeMessageManager>().RetrieveMessages(Employee.Id, true).Any();
+            if (!IsOnline) return false;
+            try
+            {
+                return Hq<IEmployeeMessageManager>().RetrieveMessages(Employee.Id, true).Any();
+            }
+            catch (WebException)
+            {
+                SetOnline(false);
+                return false;
+            }
         }
 
         public void LoadMessages(QuaveNo.Views.Messages view)

@@ -29,6 +29,13 @@ namespace QuaveNo.Tests
                 var menu = kiosk.ScreenAs<Menu>();
                 Assert.Equal("Ira Inactive", kiosk.Controller.Employee.ToString());
                 Assert.False(KioskFixture.Field<Button>(menu, "btnCloseKiosk").Visible);
+
+                // Head office gone since the last check: the messages check finds it offline.
+                kiosk.Controller.DisplayScreenSaver();
+                System.IO.File.Delete(KioskFixture.HqFile);
+                kiosk.SignIn("1002");
+                kiosk.ScreenAs<Menu>();
+                Assert.False(kiosk.Controller.IsOnline);
             }
         }
 

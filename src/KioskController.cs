@@ -177,6 +177,24 @@ namespace QuaveNo
             }
         }
 
+        /// <summary>
+        /// Head office's answer, or the offline answer while offline or once head office has
+        /// stopped answering since the last check.
+        /// </summary>
+        private T AskOnline<T>(Func<T> ask, T offline)
+        {
+            if (!IsOnline) return offline;
+            try
+            {
+                return ask();
+            }
+            catch (WebException)
+            {
+                SetOnline(false);
+                return offline;
+            }
+        }
+
         private void SendQueuedActivities()
         {
             foreach (KioskActivityRequest request in mDatabase.RetrieveRequests())
@@ -589,16 +607,7 @@ namespace QuaveNo
         /// </summary>
         public IEnumerable<RosterDetail> RetrieveCurrentShifts()
         {
-            if (!IsOnline) return new RosterDetail[0];
-            try
-            {
-                return Hq<IRosterManager>().RetrieveCurrentShifts(Employee.Id, Kiosk.Site.Id, DateTime.Now);
-            }
-            catch (WebException)
-            {
-                SetOnline(false);
-                return new RosterDetail[0];
-            }
+            return AskOnline(() => Hq<IRosterManager>().RetrieveCurrentShifts(Employee.Id, Kiosk.Site.Id, DateTime.Now), new RosterDetail[0]);
         }
 
         /// <summary>
@@ -868,16 +877,7 @@ namespace QuaveNo
         /// </summary>
         public bool HasUnreadMessages()
         {
-            if (!IsOnline) return false;
-            try
-            {
-                return Hq<IEmployeeMessageManager>().RetrieveMessages(Employee.Id, true).Any();
-            }
-            catch (WebException)
-            {
-                SetOnline(false);
-                return false;
-            }
+            return AskOnline(() => Hq<IEmployeeMessageManager>().RetrieveMessages(Employee.Id, true).Any(), false);
         }
 
         public void LoadMessages(QuaveNo.Views.Messages view)

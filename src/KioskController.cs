@@ -269,7 +269,9 @@ namespace QuaveNo
 
         public void DisplayAvailability()
         {
-            Show(new EmployeeAvailability(this));
+            var view = new EmployeeAvailability(this);
+            LoadLeaveRequests(view);
+            Show(view);
         }
 
         public void DisplayEmployeeCalendarAudit()
@@ -351,11 +353,11 @@ namespace QuaveNo
         public void PrintRoster(DateTime weekEnding, bool isActuals)
         {
             if (!(isActuals ? Kiosk.PrintActuals : Kiosk.PrintSchedules)) return;
-            if (!RetrieveEmployeeRosterSummary(weekEnding, !isActuals).Any()) return;
             bool isSmallWidth = Kiosk.PaperSize == 0;
             string report = isActuals
                 ? new ActualsReport(this, Employee, weekEnding, GroupId, isSmallWidth).Report
                 : new SchedulesReport(this, Employee, weekEnding, GroupId, isSmallWidth).Report;
+            if (report.Length == 0) return;
             using (var document = new ReportDocument())
             {
                 document.DocumentName = string.Format("{0} {1:dd/MM/yyyy}", Employee, weekEnding);
@@ -923,7 +925,9 @@ namespace QuaveNo
 
         /// <summary>
         /// Weekly-availability employees (work type 0) edit their availability; others pick leave
-        /// days in the leave request view, shown as a dialog until it moves on to another screen.
+        /// days in the leave request view, shown as a dialog until the requests are sent or it moves
+        /// on to another screen. Head office's copy of the employee names the public-holiday
+        /// calendar, which kiosk.db does not keep.
         /// </summary>
         public bool AddLeaveRequest()
         {
@@ -931,9 +935,12 @@ namespace QuaveNo
             mLeaveRequestsSent = false;
             IConfiguration site = mDatabase.RetrieveConfiguration(GroupId, "SITEPARAM");
             var view = new EmployeeLeaveRequestView(this, Hq<ICalendarManager>(), Hq<IDayTypeManager>(), Color.LightSalmon);
-            view.Display(Employee, Convert.ToInt32(site.GetProperty("LeaveDaysNotice") ?? 0));
-            using (mDialog = new Form { Text = "Leave Request", Size = new Size(800, 600), StartPosition = FormStartPosition.CenterParent })
+            Employee employee = Hq<IEmployeeManager>().RetrieveSummaryList(GroupId, Guid.Empty, Guid.Empty, false).First(e => e.Id == Employee.Id);
+            view.Display(employee, Convert.ToInt32(site.GetProperty("LeaveDaysNotice") ?? 0));
+            using (mDialog = new Form { Text = "Leave Request", StartPosition = FormStartPosition.CenterParent })
             {
+                // The view is scaled to this screen's font, so the dialog takes its size.
+                mDialog.ClientSize = view.Size;
                 view.Dock = DockStyle.Fill;
                 mDialog.Controls.Add(view);
                 mDialog.ShowDialog(mForm);
@@ -950,6 +957,7 @@ namespace QuaveNo
                 Hq<IEmployeeLeaveRequestManager>().AddLeaveRequest(request);
                 mLeaveRequestsSent = true;
             }
+            if (mDialog != null) mDialog.Close();
         }
 
         public bool AddAvailabilityRequest()

@@ -24,10 +24,14 @@ namespace QuaveNo.Reports
         protected override void OnPrintPage(PrintPageEventArgs e)
         {
             base.OnPrintPage(e);
-            int height = (int)DefaultPageSettings.PrintableArea.Height;
-            int width = (int)DefaultPageSettings.PrintableArea.Width;
-            int left = (int)DefaultPageSettings.PrintableArea.Left;
-            int top = (int)DefaultPageSettings.PrintableArea.Top;
+            RectangleF area = DefaultPageSettings.PrintableArea;
+            // Mono leaves the printable area empty, where nothing would fit and pages would never
+            // end; the margin bounds stand in for it.
+            if (area.IsEmpty) area = e.MarginBounds;
+            int height = (int)area.Height;
+            int width = (int)area.Width;
+            int left = (int)area.Left;
+            int top = (int)area.Top;
             int numLines, numChars;
             // The printable area is reported in portrait, so width and height are swapped for
             // landscape pages.

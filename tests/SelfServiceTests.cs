@@ -162,7 +162,9 @@ namespace QuaveNo.Tests
         [Fact]
         public void ALeaveRequestSendsOneRequestPerRunOfPickedDaysButNotBlockedOrTooSoonDays()
         {
-            using (var kiosk = new KioskFixture().Start())
+            // The sample's leave data sits in December 2026 and January 2027; it is moved by whole
+            // months so that its December is the month the calendar opens on.
+            using (var kiosk = new KioskFixture(ShiftLeaveData).Start())
             {
                 SignInToMenu(kiosk);
                 KioskFixture.Click(kiosk.Screen, "btnAvailability");
@@ -171,11 +173,11 @@ namespace QuaveNo.Tests
                 OnDialog<EmployeeLeaveRequestView>(view =>
                 {
                     var calendar = KioskFixture.Field<MonthCalendar>(view, "monthCalendar1");
-                    december = Marks(calendar, new DateTime(2026, 12, 22), new DateTime(2026, 12, 29));
+                    december = Marks(calendar, Day(2026, 12, 22), Day(2026, 12, 29));
                     calendar.SelectDate(DateTime.Today.AddDays(13));
                     KioskFixture.Click(view, "btnNext");
-                    january = Marks(calendar, new DateTime(2027, 1, 1), new DateTime(2027, 1, 5), new DateTime(2027, 1, 18));
-                    foreach (int day in new[] { 5, 11, 12, 13, 15 }) calendar.SelectDate(new DateTime(2027, 1, day));
+                    january = Marks(calendar, Day(2027, 1, 1), Day(2027, 1, 5), Day(2027, 1, 18));
+                    foreach (int day in new[] { 5, 24, 25, 26, 28 }) calendar.SelectDate(Day(2027, 1, day));
                     picked = calendar.SelectedDates.ToArray();
                     OnDialog<EmployeeLeaveRequestDescription>(description =>
                     {
@@ -191,12 +193,34 @@ namespace QuaveNo.Tests
                 Assert.Null(mDialogError);
                 Assert.Equal(new[] { "ApprovedLeave Annual leave", "CancelRequest Appointment (cancelled)" }, december);
                 Assert.Equal(new[] { "None New Year's Day", "Blocked Leave Request Not Allowed", "Request Family holiday (requested)" }, january);
-                Assert.Equal(new[] { 11, 12, 13, 15 }, picked.Select(d => d.Day));
+                Assert.Equal(new[] { 24, 25, 26, 28 }.Select(day => Day(2027, 1, day)), picked);
                 var sent = XDocument.Load(KioskFixture.HqFile).Root.Element("LeaveRequests").Elements().Skip(4)
                     .Select(r => r.Element("FromDateTime").Value.Substring(0, 10) + " " + r.Element("ToDateTime").Value.Substring(0, 10) + " "
                         + r.Element("RequestReason").Value + " " + r.Element("ApprovalStatus").Value);
-                Assert.Equal(new[] { "2027-01-11 2027-01-13 Ski trip Requested", "2027-01-15 2027-01-15 Ski trip Requested" }, sent);
+                Assert.Equal(new[] { Run(24, 26), Run(28, 28) }, sent);
                 Assert.Equal(6, KioskFixture.Field<C1FlexGrid>(availability, "grid").Rows.Count - 1);
+            }
+        }
+
+        private static readonly int sLeaveMonths = (DateTime.Today.Year - 2026) * 12 + DateTime.Today.Month - 12;
+
+        private static DateTime Day(int year, int month, int day)
+        {
+            return new DateTime(year, month, day).AddMonths(sLeaveMonths);
+        }
+
+        private static string Run(int from, int to)
+        {
+            return Day(2027, 1, from).ToString("yyyy-MM-dd") + " " + Day(2027, 1, to).ToString("yyyy-MM-dd") + " Ski trip Requested";
+        }
+
+        private static void ShiftLeaveData(XDocument hq)
+        {
+            string[] sections = { "LeaveRequests", "PublicCalendar", "BlockedRanges", "EmployeeCalendar" };
+            string[] dates = { "FromDateTime", "ToDateTime", "CalendarDate", "StartDate", "EndDate" };
+            foreach (XElement date in sections.SelectMany(section => hq.Root.Element(section).Descendants()).Where(e => dates.Contains(e.Name.LocalName)))
+            {
+                date.Value = DateTime.Parse(date.Value).AddMonths(sLeaveMonths).ToString("yyyy-MM-ddTHH:mm:ss");
             }
         }
 

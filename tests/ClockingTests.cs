@@ -168,9 +168,15 @@ namespace QuaveNo.Tests
                 kiosk.ScreenAs<ScreenSaver>();
                 Assert.Equal(1L, kiosk.Scalar("SELECT COUNT(*) FROM KioskActivityRequest WHERE KioskId = @p0 AND EmployeeId = @p1 AND ActivityType = @p2",
                     KioskId, new Guid(Worker), (int)TimeAttendanceType.ClockOn));
+                kiosk.SignIn("1002");
+                KioskFixture.Click(kiosk.ScreenAs<Views.Menu>(), "btnActivity");
+                Choose(kiosk, "imgClockOff");
+                KioskFixture.Click(kiosk.ScreenAs<AreaSelect>(), "btnOK");
+                KioskFixture.Click(kiosk.ScreenAs<DutySelection>(), "btnOK");
+                KioskFixture.Click(kiosk.ScreenAs<Summary>(), "btnOK");
 
                 kiosk.Controller.CheckConnection();
-                Assert.Equal(1L, kiosk.Scalar("SELECT COUNT(*) FROM KioskActivityRequest"));
+                Assert.Equal(2L, kiosk.Scalar("SELECT COUNT(*) FROM KioskActivityRequest"));
                 File.WriteAllText(hqFile, saved);
                 kiosk.Controller.CheckConnection();
                 Assert.True(kiosk.Controller.IsOnline);
@@ -179,6 +185,7 @@ namespace QuaveNo.Tests
                 Assert.Equal(new Guid(Worker), roster.EmployeeId);
                 Assert.Equal(Cashier, roster.DutyId);
                 Assert.True(roster.Actual.Clock.Start > DateTime.Now.AddMinutes(-1));
+                Assert.True(roster.Actual.Clock.End >= roster.Actual.Clock.Start);
             }
         }
 

@@ -293,8 +293,9 @@ namespace Hq
         }
 
         /// <summary>
-        /// A request without a roster id starts a new roster on the activity's date; a clock on
-        /// gives the roster its area and duty. Throws InvalidOperationException when the activity
+        /// A request without a roster id goes to the employee's shift under way, or (a clock on, or
+        /// no shift under way) starts a new roster on the activity's date; a clock on gives the
+        /// roster its area and duty. Throws InvalidOperationException when the activity
         /// does not fit the roster.
         /// </summary>
         public RosterDetail RecordActivity(KioskActivityRequest request)
@@ -304,15 +305,25 @@ namespace Hq
                 StoredRoster stored;
                 if (request.RosterDetailId == Guid.Empty)
                 {
-                    stored = new StoredRoster
+                    // Breaks and clock offs sent without a roster (queued offline) go to the
+                    // employee's shift under way.
+                    stored = request.ActivityType == TimeAttendanceType.ClockOn ? null : d.Rosters
+                        .Where(r => r.EmployeeId == request.EmployeeId)
+                        .Select(r => new { Stored = r, Detail = ToDetail(d, r) })
+                        .Where(r => r.Detail.IsClockOnStarted() && !r.Detail.IsClockedOff())
+                        .OrderByDescending(r => r.Detail.Actual.Clock.Start).Select(r => r.Stored).FirstOrDefault();
+                    if (stored == null)
                     {
-                        Id = Guid.NewGuid(),
-                        EmployeeId = request.EmployeeId,
-                        RosterDetailDate = request.ActivityTime.Date,
-                        AreaId = request.AreaId,
-                        DutyId = request.DutyCodeId
-                    };
-                    d.Rosters.Add(stored);
+                        stored = new StoredRoster
+                        {
+                            Id = Guid.NewGuid(),
+                            EmployeeId = request.EmployeeId,
+                            RosterDetailDate = request.ActivityTime.Date,
+                            AreaId = request.AreaId,
+                            DutyId = request.DutyCodeId
+                        };
+                        d.Rosters.Add(stored);
+                    }
                 }
                 else
                 {

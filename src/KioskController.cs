@@ -85,6 +85,9 @@ namespace QuaveNo
             {
                 string schema = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "KioskSchema.xml");
                 new SQLiteDatabaseBuilder().BuildDatabase(DatabaseInitilisation.FileName, HAL.Database.Comparator.Core.Database.Load(schema));
+            }
+            if (!mDatabase.RetrieveKiosk(SystemInformation.ComputerName).Any())
+            {
                 new SQLiteDataImporter().Import(mContainer, DatabaseInitilisation.FileName, GroupId);
             }
             LoadKiosk();
@@ -586,7 +589,12 @@ namespace QuaveNo
             mEmployee = employee;
             try
             {
-                RosterDetail shift = CurrentShift() ?? new RosterDetail { EmployeeId = employee.Id };
+                RosterDetail shift = CurrentShift() ?? new RosterDetail
+                {
+                    EmployeeId = employee.Id,
+                    Area = RetrieveEmployeeAreas().FirstOrDefault() ?? new Area(),
+                    DutyId = RetrieveEmployeeDuties(EmployeeClassificationDefaultReferenceType.None).Select(d => d.Id).FirstOrDefault()
+                };
                 HandleZKInput(shift, new DateTime(Year, Month, Day, Hour, Minute, Second), activities[AttState]);
             }
             finally
@@ -629,7 +637,9 @@ namespace QuaveNo
 
         public void BreakStart(ValidationParameters breakParameters)
         {
+            ControlTimeout(true);
             bool isPaid = Kiosk.PromptBreakTypes && IsPaidBreak();
+            ControlTimeout(false);
             Record(breakParameters, breakParameters.ClockTime, TimeAttendanceType.BreakStart, isPaid);
             DisplayScreenSaver();
         }

@@ -24,6 +24,7 @@ namespace QuaveNo.Tests
         private static readonly Guid Grill = new Guid("6f1c2a4e-0000-4000-8000-000000000302");
         private static readonly Guid Cashier = new Guid("6f1c2a4e-0000-4000-8000-000000000801");
         private static readonly Guid Cook = new Guid("6f1c2a4e-0000-4000-8000-000000000802");
+        private static readonly Guid ManagerDuty = new Guid("6f1c2a4e-0000-4000-8000-000000000803");
 
         [Fact]
         public void ClockOnFromTheMenuStartsTheScheduledShiftInTheChosenAreaAndDutyAndIsNotRepeated()
@@ -205,6 +206,39 @@ namespace QuaveNo.Tests
         }
 
         [Fact]
+        public void TheIdleTimeoutWaitsWhileTheBreakTypeIsAskedAndThePaidBreakIsRecorded()
+        {
+            using (var kiosk = new KioskFixture(hq => Prepare(hq, h =>
+            {
+                AddShift(h, Worker, DateTime.Now.AddHours(-2), DateTime.Now.AddHours(1), false);
+                KioskFixture.Kiosk(h).Element("PromptBreakTypes").Value = "true";
+                KioskFixture.Kiosk(h).Element("Timeout").Value = "1";
+            }), form => new SlowPaidBreakAnswer(form)).Start())
+            {
+                Activities(kiosk, "1002");
+                Choose(kiosk, "imgStartBreak");
+                kiosk.ScreenAs<ScreenSaver>();
+                Assert.True(Hq(kiosk).Rosters.Single().Actual.Break1.IsPaid);
+            }
+        }
+
+        /// <summary>
+        /// Answers "Is this a paid break?" with Yes after twice the kiosk's one-second timeout.
+        /// </summary>
+        private sealed class SlowPaidBreakAnswer : KioskController
+        {
+            public SlowPaidBreakAnswer(MainForm form) : base(form, KioskFixture.GroupId, KioskFixture.HqFile)
+            {
+            }
+
+            protected override bool IsPaidBreak()
+            {
+                Pump(2000);
+                return true;
+            }
+        }
+
+        [Fact]
         public void ATerminalPunchIsRecordedOnTheEmployeesShift()
         {
             DateTime now = DateTime.Now;
@@ -220,6 +254,13 @@ namespace QuaveNo.Tests
                 Assert.Equal(shift, roster.Id);
                 Assert.Equal(punch, roster.Actual.Clock.Start);
                 Assert.Equal(punch.AddMinutes(1), roster.Actual.Break1.Start);
+
+                // The duty manager has no shift: the punch starts one in the first of the
+                // employee's areas and duties.
+                kiosk.Controller.Terminal.Punch("1001", 0, punch);
+                roster = Hq(kiosk).Rosters.Single(r => r.EmployeeId == new Guid(Manager));
+                Assert.Equal(new[] { Counter, ManagerDuty }, new[] { roster.AreaId, roster.DutyId });
+                Assert.Equal(punch, roster.Actual.Clock.Start);
             }
         }
 

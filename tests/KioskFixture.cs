@@ -18,7 +18,7 @@ namespace QuaveNo.Tests
         public const string HqFile = "hq.xml";
         private readonly string mPreviousFolder = Environment.CurrentDirectory;
 
-        public KioskFixture(Action<XDocument> editHq = null)
+        public KioskFixture(Action<XDocument> editHq = null, Func<MainForm, KioskController> controller = null)
         {
             Folder = Path.Combine(Path.GetTempPath(), "kiosk-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
@@ -28,7 +28,7 @@ namespace QuaveNo.Tests
             if (editHq != null) editHq(hq);
             hq.Save(HqFile);
             Form = new MainForm();
-            Controller = new KioskController(Form, GroupId, HqFile);
+            Controller = controller != null ? controller(Form) : new KioskController(Form, GroupId, HqFile);
             Controller.TerminalAddress = null;
             Form.Show();
         }

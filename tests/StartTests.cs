@@ -53,12 +53,14 @@ namespace QuaveNo.Tests
         }
 
         [Fact]
-        public void AKioskNotNamedLikeThisComputerDoesNotStart()
+        public void AKioskNotNamedLikeThisComputerDoesNotStartUntilHeadOfficeNamesIt()
         {
             using (var kiosk = new KioskFixture(hq => KioskFixture.Kiosk(hq).Element("Name").Value = "ANOTHER-KIOSK"))
             {
                 var error = Assert.Throws<InvalidOperationException>(() => kiosk.Controller.Start());
                 Assert.Contains(System.Windows.Forms.SystemInformation.ComputerName, error.Message);
+                File.WriteAllText(KioskFixture.HqFile, File.ReadAllText(KioskFixture.HqFile).Replace("ANOTHER-KIOSK", System.Windows.Forms.SystemInformation.ComputerName));
+                kiosk.Start().ScreenAs<ScreenSaver>();
             }
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
@@ -81,6 +82,7 @@ namespace QuaveNo.Tests
                 int printed = Pdfs().Length;
                 DateTime[] weekEndings = null;
                 RosterDetailSummary[] rows = null;
+                string[] lengths = null;
                 string title = null;
                 OnDialog<SelectScheduleView>(select =>
                 {
@@ -91,6 +93,8 @@ namespace QuaveNo.Tests
                     {
                         var rosterGrid = KioskFixture.Field<C1FlexGrid>(view, "grid");
                         rows = Enumerable.Range(1, rosterGrid.Rows.Count - 1).Select(i => (RosterDetailSummary)rosterGrid.Rows[i].UserData).ToArray();
+                        var cell = typeof(Row).GetMethod("Text", BindingFlags.Instance | BindingFlags.NonPublic);
+                        lengths = Enumerable.Range(1, rows.Length).Select(i => (string)cell.Invoke(rosterGrid.Rows[i], new object[] { 10 })).ToArray();
                         title = view.Text;
                         KioskFixture.Click(view, "btnPrint");
                     });
@@ -103,6 +107,7 @@ namespace QuaveNo.Tests
                 Assert.Equal(new[] { new DateTime(2026, 12, 20), new DateTime(2026, 12, 13), new DateTime(2026, 12, 6), new DateTime(2026, 11, 29) }, weekEndings);
                 Assert.Equal("Actual Times for Sam Worker for W/E 06/12/2026", title);
                 Assert.Equal(new[] { "08:55-17:00", "10:03-17:58" }, rows.Select(r => r.Clock.Start.ToString("HH:mm") + "-" + r.Clock.End.ToString("HH:mm")));
+                Assert.Equal(new[] { "8:05", "7:55" }, lengths);
                 string text = PrintedText(printed);
                 Assert.Contains("For W/E: 06 December 2026", text);
                 Assert.Contains("Day Start End Brk Appv Mon 08:55 17:00 35 Yes Thu 10:03 17:58 30 Yes", text);
@@ -113,10 +118,14 @@ namespace QuaveNo.Tests
         [Fact]
         public void WeeksWithoutShiftsOrAKioskThatDoesNotPrintThemPrintNothingAndWidePaperGetsTheWideSlip()
         {
-            // No actual times for the week ending 29 November: it was not worked.
+            // No actual times for the week ending 29 November: it was not worked. In the week ending
+            // 20 December, Monday's duty is one only the duty manager holds and Thursday has none.
             using (var kiosk = new KioskFixture(hq =>
             {
-                foreach (var roster in hq.Root.Element("Rosters").Elements().Where(r => r.Attribute("RosterDetailDate").Value.StartsWith("2026-11"))) roster.Element("Actual").Remove();
+                var rosters = hq.Root.Element("Rosters").Elements();
+                foreach (var roster in rosters.Where(r => r.Attribute("RosterDetailDate").Value.StartsWith("2026-11"))) roster.Element("Actual").Remove();
+                rosters.Single(r => r.Attribute("RosterDetailDate").Value == "2026-12-14").Attribute("DutyId").Value = "6f1c2a4e-0000-4000-8000-000000000803";
+                rosters.Single(r => r.Attribute("RosterDetailDate").Value == "2026-12-17").Attribute("DutyId").Remove();
                 KioskFixture.Kiosk(hq).Element("PaperSize").Value = "1";
                 KioskFixture.Kiosk(hq).Element("PrintActuals").Value = "false";
             }).Start())
@@ -130,7 +139,8 @@ namespace QuaveNo.Tests
 
                 string text = PrintedText(printed);
                 Assert.Contains("For W/E: 20 December 2026", text);
-                Assert.Contains("Day Area Start End Mon Grill 10:00 18:00 Duty: Cook Thu Counter 09:00 17:00 Duty: Cashier", text);
+                Assert.Contains("Day Area Start End Mon Grill 10:00 18:00 Duty: Duty Manager Thu Counter 09:00 17:00", text);
+                Assert.DoesNotContain("Cashier", text);
             }
         }
 
@@ -191,8 +201,8 @@ namespace QuaveNo.Tests
                 KioskFixture.Click(availability, "btnLeaveRequest");
 
                 Assert.Null(mDialogError);
-                Assert.Equal(new[] { "ApprovedLeave Annual leave", "CancelRequest Appointment (cancelled)" }, december);
-                Assert.Equal(new[] { "None New Year's Day", "Blocked Leave Request Not Allowed", "Request Family holiday (requested)" }, january);
+                Assert.Equal(new[] { "ApprovedLeave Christmas shopping", "CancelRequest Appointment" }, december);
+                Assert.Equal(new[] { "None New Year's Day", "Blocked Leave Request Not Allowed", "ApprovedLeave Family holiday" }, january);
                 Assert.Equal(new[] { 24, 25, 26, 28 }.Select(day => Day(2027, 1, day)), picked);
                 var sent = XDocument.Load(KioskFixture.HqFile).Root.Element("LeaveRequests").Elements().Skip(4)
                     .Select(r => r.Element("FromDateTime").Value.Substring(0, 10) + " " + r.Element("ToDateTime").Value.Substring(0, 10) + " "
@@ -297,11 +307,10 @@ namespace QuaveNo.Tests
                     .Select(i => string.Join(" | ", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text)));
                 Assert.Equal(new[]
                 {
-                    "Tue 22/12/2026 | Annual Leave | Full day | Approved | Annual leave",
-                    "Wed 23/12/2026 | Annual Leave | Full day | Approved | Annual leave",
-                    "Tue 29/12/2026 |  | 00:00 | Cancelled | Appointment (cancelled)",
-                    "Mon 18/01/2027 |  | 00:00 | Unknown | Family holiday (requested)"
-                }, entries);
+                    "Tue 22/12/2026 | Annual Leave | Full day | Approved | Christmas shopping",
+                    "Wed 23/12/2026 | Annual Leave | Full day | Approved | Christmas shopping",
+                    "Tue 29/12/2026 | Sick Leave | Full day | Cancelled | Appointment"
+                }.Concat(Enumerable.Range(18, 5).Select(day => new DateTime(2027, 1, day).ToString("ddd dd/MM/yyyy") + " | Annual Leave | Full day | Requested | Family holiday")), entries);
                 KioskFixture.Click(audit, "btnBack");
                 kiosk.ScreenAs<Menu>();
             }

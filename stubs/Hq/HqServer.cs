@@ -460,13 +460,27 @@ namespace Hq
             return request;
         }
 
+        /// <summary>
+        /// The stored entries, and an entry for each day of each leave request that is not denied; a
+        /// request's day stands in place of a stored entry on that day.
+        /// </summary>
         private static IEnumerable<CalendarEmployee> CalendarEntries(HqData data, Guid employeeId)
         {
-            return data.EmployeeCalendar.Where(c => c.EmployeeId == employeeId).OrderBy(c => c.CalendarDate).Select(c =>
+            var requested = data.LeaveRequests.Where(r => r.EmployeeId == employeeId && r.ApprovalStatus != EmployeeLeaveRequestApprovalStatus.Denied)
+                .SelectMany(r => Enumerable.Range(0, (r.ToDateTime.Date - r.FromDateTime.Date).Days + 1).Select(day => new CalendarEmployee
+                {
+                    CalendarDate = r.FromDateTime.Date.AddDays(day),
+                    UserComments = r.RequestReason,
+                    NotAvailable = new CalendarNotAvailable { DayType = FindDayType(data, r.DayType) ?? new DayType(), IsFullDay = r.StartTime == 0, StartTime = r.StartTime },
+                    IsRequested = true,
+                    IsCancelled = r.ApprovalStatus == EmployeeLeaveRequestApprovalStatus.Cancelled,
+                    Status = r.ApprovalStatus
+                })).ToList();
+            return data.EmployeeCalendar.Where(c => c.EmployeeId == employeeId && !requested.Any(r => r.CalendarDate == c.CalendarDate)).Select(c =>
             {
                 c.NotAvailable.DayType = FindDayType(data, c.NotAvailable.DayType);
                 return (CalendarEmployee)c;
-            });
+            }).Concat(requested).OrderBy(c => c.CalendarDate);
         }
 
         private static IConfiguration ToConfiguration(IEnumerable<ConfigSection> sections)
@@ -494,23 +508,22 @@ namespace Hq
         }
 
         /// <summary>
-        /// ShiftLength is the clock span less the unpaid breaks, in minutes.
+        /// ShiftLength is the clock span in minutes; Area and Duty are empty where none is found.
         /// </summary>
         private static RosterDetailSummary ToSummary(HqData data, StoredRoster roster, bool isScheduled)
         {
             var times = (isScheduled ? roster.Scheduled : roster.Actual).ToRosterTimes();
-            var unpaid = new[] { times.Break1, times.Break2, times.Break3 }.Where(b => !b.IsPaid).Sum(b => b.Duration.TotalMinutes);
-            var duty = data.Employees.Where(e => e.Id == roster.EmployeeId).SelectMany(e => e.Duties).FirstOrDefault(c => c.Id == roster.DutyId);
+            var duty = data.Employees.SelectMany(e => e.Duties).FirstOrDefault(c => c.Id == roster.DutyId);
             return new RosterDetailSummary
             {
                 RosterDetailDate = roster.RosterDetailDate,
-                Area = FindArea(data, roster.AreaId)?.Description,
-                Duty = duty?.Description,
+                Area = FindArea(data, roster.AreaId)?.Description ?? "",
+                Duty = duty?.Description ?? "",
                 Clock = times.Clock,
                 Break1 = times.Break1,
                 Break2 = times.Break2,
                 Break3 = times.Break3,
-                ShiftLength = (int)Math.Max(0, times.Clock.Duration.TotalMinutes - unpaid),
+                ShiftLength = (int)Math.Max(0, times.Clock.Duration.TotalMinutes),
                 IsApproved = roster.IsApproved
             };
         }

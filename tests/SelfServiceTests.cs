@@ -226,7 +226,7 @@ namespace QuaveNo.Tests
 
         private static void ShiftLeaveData(XDocument hq)
         {
-            string[] sections = { "LeaveRequests", "PublicCalendar", "BlockedRanges", "EmployeeCalendar" };
+            string[] sections = { "LeaveRequests", "PublicCalendar", "BlockedRanges" };
             string[] dates = { "FromDateTime", "ToDateTime", "CalendarDate", "StartDate", "EndDate" };
             foreach (XElement date in sections.SelectMany(section => hq.Root.Element(section).Descendants()).Where(e => dates.Contains(e.Name.LocalName)))
             {

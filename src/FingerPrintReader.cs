@@ -108,6 +108,11 @@ namespace QuaveNo
 
     public void Dispose()
     {
+      t.Dispose();
+      if (mControl != null)
+      {
+        mControl.Dispose();
+      }
       this.m_controller = null;
     }
 

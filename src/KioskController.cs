@@ -529,8 +529,8 @@ namespace QuaveNo
         }
 
         /// <summary>
-        /// A band read on the sign-in screen signs its employee in; an unknown one is reported
-        /// there. Elsewhere (Add Card) the screen itself takes the number.
+        /// A band read on the sign-in screen signs its employee in; an unknown or terminated one is
+        /// reported there. Elsewhere (Add Card) the screen itself takes the number.
         /// </summary>
         private void Device_OnEmployeeInput(object sender, string employeeNumber)
         {
@@ -545,6 +545,11 @@ namespace QuaveNo
             if (employee == null)
             {
                 screenSaver.setInputReadLabels(employeeNumber);
+                return;
+            }
+            if (employee.EmployeeStatusCode != EmploymentStatus.Active && employee.EmployeeStatusCode != EmploymentStatus.Inactive)
+            {
+                screenSaver.changeLblMessage("Login relates to a terminated employee, try again");
                 return;
             }
             Employee = employee;

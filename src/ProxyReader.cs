@@ -120,6 +120,8 @@ namespace QuaveNo
 
         public void Dispose()
         {
+            // The port is null only where the constructor failed and the kiosk is closing.
+            if (this.serialPort != null) this.serialPort.Close();
         }
 
         #endregion

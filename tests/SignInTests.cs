@@ -40,7 +40,7 @@ namespace QuaveNo.Tests
         }
 
         [Fact]
-        public void ACardSwipeSignsItsEmployeeInAndAnUnregisteredCardIsRefused()
+        public void ACardSwipeSignsItsEmployeeInAndAnUnregisteredOrATerminatedEmployeesCardIsRefused()
         {
             using (var kiosk = Kiosk(2, false))
             {
@@ -48,6 +48,9 @@ namespace QuaveNo.Tests
                 Assert.True(card.Focused);
                 Swipe(card, ";9999?");
                 Assert.Equal("This card has not been registered. Please try using a different card.", kiosk.Message);
+                Swipe(card, ";1004?");
+                Assert.Equal("Login relates to a terminated employee, try again", kiosk.Message);
+                Assert.Null(kiosk.Controller.Employee);
                 Swipe(card, ";1002?");
                 kiosk.ScreenAs<Menu>();
                 Assert.Equal("Sam Worker", kiosk.Controller.Employee.ToString());
@@ -55,13 +58,16 @@ namespace QuaveNo.Tests
         }
 
         [Fact]
-        public void ABandReadSignsItsEmployeeInAndAnUnregisteredBandIsReported()
+        public void ABandReadSignsItsEmployeeInAndAnUnregisteredOrATerminatedEmployeesBandIsReported()
         {
             using (var kiosk = Kiosk(3, true))
             {
                 kiosk.ScreenAs<ScreenSaver>();
                 ReadBand(kiosk, "9999");
                 Assert.Equal("9999 has not been registered. Please try using a different proximity band", kiosk.Message);
+                ReadBand(kiosk, "1004");
+                Assert.Equal("Login relates to a terminated employee, try again", kiosk.Message);
+                kiosk.ScreenAs<ScreenSaver>();
                 ReadBand(kiosk, "1003");
                 kiosk.ScreenAs<Menu>();
                 Assert.Equal("Ira Inactive", kiosk.Controller.Employee.ToString());
@@ -69,17 +75,24 @@ namespace QuaveNo.Tests
         }
 
         [Fact]
-        public void AfterTheUserNumberOnlyAMatchingFingerprintSignsIn()
+        public void AfterTheUserNumberOnlyAMatchingFingerprintSignsInAndTheReaderIsReleasedWithTheKiosk()
         {
             using (var kiosk = Kiosk(1, false))
             {
                 kiosk.SignIn("1002");
                 Assert.Equal("Sam scan your finger to enter...", kiosk.Message);
+                Assert.False(KioskFixture.Field<Button>(KioskFixture.Field<Keypad>(kiosk.Screen, "k"), "btnOK").Enabled);
                 Scan(kiosk, Encoding.ASCII.GetBytes("ANOTHER-FINGER"));
                 kiosk.ScreenAs<ScreenSaver>();
                 Scan(kiosk, Encoding.ASCII.GetBytes("SAMPLE-FINGERPRINT-1002"));
                 kiosk.ScreenAs<Messages>();
                 Assert.Equal("Sam Worker", kiosk.Controller.Employee.ToString());
+
+                var control = KioskFixture.Field<IdentificationControl>(kiosk.Controller.fprdr, "mControl");
+                var timer = KioskFixture.Field<System.Windows.Forms.Timer>(kiosk.Controller.fprdr, "t");
+                kiosk.Controller.Dispose();
+                Assert.True(control.IsDisposed);
+                Assert.False(timer.Enabled);
             }
         }
 

@@ -309,10 +309,18 @@ namespace QuaveNo.Views
 					// ';' and '?' are removed before the lookup, so only the card number is
 					// searched.
 					controller.Employee = controller.RetrieveEmployee(StringUtilities.StripChars(txtCardNumber.Text, new []{';', '?'}));
-					if(controller.Employee != null)
+					if(controller.Employee != null && controller.Employee.EmployeeStatusCode != EmploymentStatus.Active &&
+						controller.Employee.EmployeeStatusCode != EmploymentStatus.Inactive)
 					{
-						// A card login goes straight to the menu, with no fingerprint step and no
-						// employee status check.
+						// The same status check as the user number's.
+						lblMessage.ForeColor = Color.Red;
+						lblMessage.Text = "Login relates to a terminated employee, try again";
+						controller.Employee = null;
+						ResetCardNumber();
+					}
+					else if(controller.Employee != null)
+					{
+						// A card login goes straight to the menu, with no fingerprint step.
 						controller.DisplayMenu(controller.SecurityManager.HasAccessTo(216));
 					}
 					else

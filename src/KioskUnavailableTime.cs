@@ -26,9 +26,10 @@ namespace QuaveNo
 
         public KioskUnavailableTime(DayOfWeek day, DateTime startTime, DateTime endTime)
         {
-            this.DayOfWeek = day;
             this.StartTime = startTime;
             this.EndTime = endTime;
+            // Set after the times, so they are moved onto the chosen day.
+            this.DayOfWeek = day;
         }
 
         #endregion

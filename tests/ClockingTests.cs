@@ -86,6 +86,20 @@ namespace QuaveNo.Tests
         }
 
         [Fact]
+        public void ASecondOKClickQueuedWhileABreakIsRecordedIsDropped()
+        {
+            using (var kiosk = Start(hq => AddShift(hq, Worker, DateTime.Now.AddHours(-2), DateTime.Now.AddHours(1), false)))
+            {
+                Activities(kiosk, "1002");
+                Choose(kiosk, "imgStartBreak", true);
+                kiosk.ScreenAs<ScreenSaver>();
+                StoredTimes actual = Hq(kiosk).Rosters.Single().Actual;
+                Assert.NotNull(actual.Break1);
+                Assert.Null(actual.Break2);
+            }
+        }
+
+        [Fact]
         public void ClockOffOffersTheScheduledBreakNotTakenAndRecordsItOnlyOnOK()
         {
             DateTime now = DateTime.Now;
@@ -313,13 +327,15 @@ namespace QuaveNo.Tests
         }
 
         /// <summary>
-        /// Touches an activity image on ActivitySelect and presses OK.
+        /// Touches an activity image on ActivitySelect and presses OK; twice queues a second OK
+        /// click behind the first.
         /// </summary>
-        private static void Choose(KioskFixture kiosk, string image)
+        private static void Choose(KioskFixture kiosk, string image, bool twice = false)
         {
             var screen = kiosk.ScreenAs<ActivitySelect>();
             typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(KioskFixture.Field<PictureBox>(screen, image), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+            if (twice) screen.BeginInvoke((Action)(() => KioskFixture.Field<Button>(screen, "btnOK").PerformClick()));
             KioskFixture.Click(screen, "btnOK");
         }
 

@@ -399,6 +399,8 @@ namespace QuaveNo.Views
                 this.Cursor = Cursors.WaitCursor;
                 /*** Post Condition: Screen is changed to Area Selection screen. ***/
             }
+            // A second click that arrives while the first is handled (DoEvents in EditRecord) is dropped.
+            else return;
             switch (m_activity)
             {
                 case TimeAttendanceType.ClockOn:

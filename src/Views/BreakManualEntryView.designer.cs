@@ -57,13 +57,14 @@ namespace QuaveNo.Views
         DateTime startBreakTime = CalculateBreakTime(actualTimeSpan, DateUtilities.ToInteger(dtpStartBreak.Value));
         DateTime endBreakTime = CalculateBreakTime(actualTimeSpan, DateUtilities.ToInteger(dtpEndBreak.Value));
 
-        if (!actualTimeSpan.Overlaps(new RosterTimeSpan(startBreakTime, endBreakTime)))
+        if (!actualTimeSpan.Overlaps(new RosterTimeSpan(startBreakTime, endBreakTime)) || endBreakTime > actualTimeSpan.End)
         {
           // Break not in the shift boundaries.
           return false;
         }
       }
-      return true;
+      // With no shift there is nothing to place the break in.
+      return mParameters.CurrentShift != null;
     }
 
     private RosterTimeSpan CalculateActualRosterTimeSpan()
@@ -119,9 +120,10 @@ namespace QuaveNo.Views
         mUpdating++;
         try
         {
-          chkPaid.Checked = false;
-          chkPaid.BackColor = Color.White;
-          chkUnpaid.BackColor = Color.DarkGray;
+          // One of the two stays checked: unchecking Unpaid checks Paid.
+          chkPaid.Checked = !chkUnpaid.Checked;
+          chkPaid.BackColor = chkPaid.Checked ? Color.DarkGray : Color.White;
+          chkUnpaid.BackColor = chkUnpaid.Checked ? Color.DarkGray : Color.White;
         }
         finally
         {
@@ -138,9 +140,9 @@ namespace QuaveNo.Views
         mUpdating++;
         try
         {
-          chkUnpaid.Checked = false;
-          chkUnpaid.BackColor = Color.White;
-          chkPaid.BackColor = Color.DarkGray;
+          chkUnpaid.Checked = !chkPaid.Checked;
+          chkUnpaid.BackColor = chkUnpaid.Checked ? Color.DarkGray : Color.White;
+          chkPaid.BackColor = chkPaid.Checked ? Color.DarkGray : Color.White;
         }
         finally
         {

@@ -151,6 +151,35 @@ namespace QuaveNo.Tests
         }
 
         [Fact]
+        public void WithNoEmployeeListedANumberOrAFingerprintPickAddsNothing()
+        {
+            using (var kiosk = new KioskFixture().Start())
+            {
+                XDocument hq = Hq(kiosk);
+                foreach (XElement status in hq.Root.Element("Employees").Elements().Select(e => e.Element("EmployeeStatusCode"))) status.Value = "Inactive";
+                hq.Save(Path.Combine(kiosk.Folder, KioskFixture.HqFile));
+                var screen = (AddNumber)OpenFromMenu(kiosk, "btnAddNumber");
+                Application.DoEvents();
+                Assert.Equal(0, KioskFixture.Field<DataGridView>(screen, "empGrid").Rows.Count);
+                var keypad = KioskFixture.Field<Keypad>(screen, "k");
+                keypad.TextBoxValue = "1500";
+                KioskFixture.Click(keypad, "btnOK");
+                Assert.Equal("Please select an employee.", Confirmation(screen));
+                keypad.TextBoxValue = "1501";
+                KioskFixture.Click(screen, "btnApply");
+                Assert.Equal("Please select an employee.", Confirmation(screen));
+                Assert.Equal(0L, kiosk.Scalar("SELECT COUNT(*) FROM EmployeeCard WHERE CardNumber IN ('1500', '1501')"));
+
+                KioskFixture.Click(screen, "btnCancel");
+                KioskFixture.Click(kiosk.ScreenAs<Menu>(), "btnAddFingerprint");
+                var fingerprints = kiosk.ScreenAs<AddFP>();
+                typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(KioskFixture.Field<DataGridView>(fingerprints, "empGrid"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0) });
+                Assert.Same(fingerprints, kiosk.ScreenAs<AddFP>());
+            }
+        }
+
+        [Fact]
         public void PinNumbersListTheFreeNumbersInTheRangeAndEachEmployeesNumbers()
         {
             using (var kiosk = new KioskFixture(hq =>

@@ -202,7 +202,8 @@ namespace QuaveNo.Views
 
     private void empGrid_MouseUp(object sender, MouseEventArgs e)
     {
-      DisplaySelectedEmployeeFingerprint();
+      // An empty list has no current row to show.
+      if (empGrid.CurrentRow != null) DisplaySelectedEmployeeFingerprint();
     }
 
     private void enrollmentControll_OnEnroll(EnrollmentControl enrollmentControl,

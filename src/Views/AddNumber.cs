@@ -121,6 +121,11 @@ namespace QuaveNo.Views
                     lblConfirmDetails.Text = "Number already exists. Please try another number.";
                     lblConfirmDetails.ForeColor = System.Drawing.Color.Red;
                 }
+                else if (empGrid.CurrentRow == null)
+                {
+                    lblConfirmDetails.Text = "Please select an employee.";
+                    lblConfirmDetails.ForeColor = System.Drawing.Color.Red;
+                }
                 else
                 {
                     Guid empID = (Guid)empGrid["EmpID", empGrid.CurrentRow.Index].Value;
@@ -144,12 +149,19 @@ namespace QuaveNo.Views
                 lblConfirmDetails.Text = "Number already exists. Please try another number.";
                 lblConfirmDetails.ForeColor = System.Drawing.Color.Red;
             }
+            else if (empGrid.CurrentRow == null)
+            {
+                lblConfirmDetails.Text = "Please select an employee.";
+                lblConfirmDetails.ForeColor = System.Drawing.Color.Red;
+            }
             else
             {
                 Guid empID = (Guid)empGrid["EmpID", empGrid.CurrentRow.Index].Value;
-                this.AddUserNumber(k.TextBoxValue, empID);
-                lblConfirmDetails.Text = "PIN Number added successfully!";
-                lblConfirmDetails.ForeColor = System.Drawing.Color.LimeGreen;
+                if (this.AddUserNumber(k.TextBoxValue, empID))
+                {
+                    lblConfirmDetails.Text = "PIN Number added successfully!";
+                    lblConfirmDetails.ForeColor = System.Drawing.Color.LimeGreen;
+                }
                 Application.DoEvents();
             }
 
@@ -158,17 +170,19 @@ namespace QuaveNo.Views
             k.btnOKEnabled(false);
             controller.ResetTimer();
 		}
-		 private void AddUserNumber(string number, Guid empID)
+		 private bool AddUserNumber(string number, Guid empID)
         {
             log.Debug("AddUserNumber");
             try
             {
                 controller.AddEmployeeCard(empID, number);
+                return true;
             }
             catch (Exception exception)
             {
                 log.Error(exception.Message, exception);
                 MessageBox.Show("Unable to add number. Please contact your Systems Administrator", "Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return false;
             }
 		}
 		 private Boolean CheckIfNumberExists(string number)
@@ -243,6 +257,11 @@ namespace QuaveNo.Views
 
         protected override void Dispose(bool disposing)
         {
+            // The reader is the kiosk's own and keeps running; only this screen's handler goes.
+            if (disposing && proxyReader != null)
+            {
+                proxyReader.OnEmployeeInput -= new EmployeeInputEvent(proxyReader_OnEmployeeInput);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -240,6 +240,44 @@ namespace QuaveNo.Tests
         }
 
         [Fact]
+        public void ReversingLeaveRefusesAnOrdinaryDayPickedInAnotherMonth()
+        {
+            using (var kiosk = new KioskFixture(ShiftLeaveData).Start())
+            using (var messageBoxes = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                SignInToMenu(kiosk);
+                KioskFixture.Click(kiosk.Screen, "btnAvailability");
+                var captions = new System.Collections.Generic.List<string>();
+                messageBoxes.Tick += (sender, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToList())
+                    {
+                        captions.Add(box.Text);
+                        box.Close();
+                    }
+                };
+                messageBoxes.Start();
+                OnDialog<EmployeeLeaveRequestView>(view =>
+                {
+                    var calendar = KioskFixture.Field<MonthCalendar>(view, "monthCalendar1");
+                    KioskFixture.Click(view, "btnNext");
+                    KioskFixture.Click(view, "btnNext");
+                    calendar.SelectDate(Day(2027, 2, 10));
+                    KioskFixture.Click(view, "btnPrevious");
+                    calendar.SelectDate(Day(2027, 1, 19));
+                    KioskFixture.Click(view, "btnCancel");
+                    KioskFixture.Click(view, "btnClose");
+                });
+
+                KioskFixture.Click(kiosk.ScreenAs<EmployeeAvailability>(), "btnLeaveRequest");
+
+                Assert.Null(mDialogError);
+                Assert.Equal(new[] { "Invalid Selection" }, captions);
+                Assert.Equal(new[] { "Requested", "Approved", "Denied", "Cancelled" }, LeaveStatuses());
+            }
+        }
+
+        [Fact]
         public void ReversingLeaveDaysCancelsTheApprovedOrRequestedLeaveOnThem()
         {
             using (var kiosk = new KioskFixture().Start())
@@ -273,20 +311,26 @@ namespace QuaveNo.Tests
                     SetTime(detail, "tpTo", 12);
                     string inverted = warning.Visible ? warning.Text : null;
                     SetTime(detail, "tpTo", 23);
+                    SetTime(detail, "tpFrom", 13);
                     string late = warning.Visible ? warning.Text : null;
+                    var fullDay = KioskFixture.Field<CheckBox>(detail, "chbFullDay");
+                    fullDay.Checked = true;
+                    string allDay = warning.Visible ? warning.Text : null;
+                    fullDay.Checked = false;
+                    string lateAgain = warning.Visible ? warning.Text : null;
                     SetTime(detail, "tpTo", 20);
-                    warnings = new[] { inverted, late, warning.Visible ? warning.Text : null };
+                    warnings = new[] { inverted, late, allDay, lateAgain, warning.Visible ? warning.Text : null };
                     KioskFixture.Click(detail, "btnSave");
                 });
 
                 KioskFixture.Click(availability, "btnLeaveRequest");
 
                 Assert.Null(mDialogError);
-                Assert.Equal(new[] { "Chosen end time must be after the start time given", "Chosen time is after the end of day", null }, warnings);
+                Assert.Equal(new[] { "Chosen end time must be after the start time given", "Chosen time is after the end of day", null, "Chosen time is after the end of day", null }, warnings);
                 var request = XDocument.Load(KioskFixture.HqFile).Root.Element("AvailabilityRequests").Elements().Single();
                 Assert.EndsWith("703", request.Element("EmployeeId").Value);
                 Assert.Equal("Tuesday false", request.Element("DayOfWeek").Value + " " + request.Element("IsFullDay").Value);
-                Assert.Equal("14:00 20:00", DateTime.Parse(request.Element("StartTime").Value).ToString("HH:mm") + " " + DateTime.Parse(request.Element("EndTime").Value).ToString("HH:mm"));
+                Assert.Equal("13:00 20:00", DateTime.Parse(request.Element("StartTime").Value).ToString("HH:mm") + " " + DateTime.Parse(request.Element("EndTime").Value).ToString("HH:mm"));
             }
         }
 

@@ -1,5 +1,7 @@
 using System;
+using System.Data.SQLite;
 using System.IO;
+using QuaveNo.Database;
 using QuaveNo.Views;
 using Xunit;
 
@@ -23,6 +25,26 @@ namespace QuaveNo.Tests
                 Assert.True(kiosk.Controller.IsOnline);
                 kiosk.ScreenAs<ScreenSaver>();
             }
+        }
+
+        [Fact]
+        public void TheSchemaBuilderCreatesATableWithoutAKeyColumnToo()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "schema-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string schema = Path.Combine(folder, "schema.xml"), database = Path.Combine(folder, "schema.db");
+            File.WriteAllText(schema, "<Database><Table Name=\"Keyed\"><Column Name=\"Id\" XType=\"165\" PrimaryKey=\"true\" /></Table>" +
+                                      "<Table Name=\"Unkeyed\"><Column Name=\"Line\" XType=\"231\" /></Table></Database>");
+            new SQLiteDatabaseBuilder().BuildDatabase(database, HAL.Database.Comparator.Core.Database.Load(schema));
+            using (var connection = new SQLiteConnection("Data Source=" + database))
+            {
+                connection.Open();
+                var command = connection.CreateCommand();
+                command.CommandText = "SELECT group_concat(name) FROM (SELECT name FROM sqlite_master WHERE type = 'table' ORDER BY name)";
+                Assert.Equal("Keyed,Unkeyed", command.ExecuteScalar());
+            }
+            SQLiteConnection.ClearAllPools();
+            Directory.Delete(folder, true);
         }
 
         [Fact]

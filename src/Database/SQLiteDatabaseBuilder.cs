@@ -66,8 +66,8 @@ namespace QuaveNo.Database
             sb.AppendFormat("({0}", string.Join(", ", columns));
             // Several key columns form one composite key in column order. For example, columns Id
             // (code 56) and Name (code 231) with key Id give "CREATE TABLE IF NOT EXISTS T(Id INT,
-            // Name VARCHAR, PRIMARY KEY(Id))".
-            sb.AppendFormat(", PRIMARY KEY({0})", string.Join(", ", primaryKeys));
+            // Name VARCHAR, PRIMARY KEY(Id))". A table with no key column gets no key clause.
+            if (primaryKeys.Count > 0) sb.AppendFormat(", PRIMARY KEY({0})", string.Join(", ", primaryKeys));
             sb.AppendFormat(")", new object[0]);
             return sb.ToString();
         }

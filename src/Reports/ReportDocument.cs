@@ -50,6 +50,7 @@ namespace QuaveNo.Reports
             // this one stopped.
             e.Graphics.MeasureString(TextToPrint.Substring(currentChar), Font, new SizeF(width, height), format, out numChars, out numLines);
             e.Graphics.DrawString(TextToPrint.Substring(currentChar), Font, Brushes.Black, layout, format);
+            format.Dispose();
             currentChar += numChars;
             if (currentChar < TextToPrint.Length)
             {

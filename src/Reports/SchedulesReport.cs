@@ -45,7 +45,8 @@ namespace QuaveNo.Reports
         // Shifts with no start are left off the slip.
         if (detail.Clock.Start != DateTime.MinValue)
         {
-          string duty = detail.Duty;
+          // A shift without a duty prints no duty line.
+          string duty = detail.Duty ?? string.Empty;
           string contract = detail.Area;
 
           // Narrow mode cuts the duty to 17 characters and makes the area exactly 8 wide. This

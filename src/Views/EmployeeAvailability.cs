@@ -253,7 +253,7 @@ namespace QuaveNo.Views
             Controller.ControlTimeout(true);
             try
             {
-                EmployeeLeaveRequest request = SelectedRequest();
+                EmployeeLeaveRequest request = SelectedRequest(grid.MouseRow);
                 if (request != null)
                 {
                     string message = string.Empty;

@@ -131,6 +131,9 @@ namespace QuaveNo.Views
             bool isChecked = chbFullDay.Checked;
             tpFrom.Enabled = !isChecked;
             tpTo.Enabled = !isChecked;
+            // All Day stands in for the picked times, so their warning goes; unchecking checks them again.
+            if (isChecked) lblWarning.Visible = false;
+            else tpFrom_ValueChanged(sender, e);
             m_changed = true;
         }
 
@@ -151,9 +154,9 @@ namespace QuaveNo.Views
                 if (from < day.Start) from = from.AddDays(1);
 
                 DateTime to;
-                // To gets the same treatment, judged by hour only. With a 06:00 start, a To of
-                // 02:00 is placed after midnight.
-                if (tpTo.Value.Hours < day.Start.Hour)
+                // To gets the same treatment. With a 06:30 start, a To of 06:10 is placed after
+                // midnight.
+                if (tpTo.Value < day.Start.TimeOfDay)
                     to = DateUtilities.EncodeTime(day.Start, DateUtilities.ToInteger(tpTo.Value) + 2400);
                 else
                     to = DateUtilities.EncodeTime(day.Start, DateUtilities.ToInteger(tpTo.Value));
@@ -177,6 +180,11 @@ namespace QuaveNo.Views
             {
                 lblWarning.Visible = true;
                 lblWarning.Text = "Chosen start time must be before the chosen end time.";
+            }
+            else if (current.End > day.End)
+            {
+                lblWarning.Visible = true;
+                lblWarning.Text = "Chosen time is after the end of day";
             }
             else if (current.Start == current.End)
             {

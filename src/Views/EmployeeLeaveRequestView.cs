@@ -158,10 +158,15 @@ namespace QuaveNo.Views
                 }
                 else
                 {
-                    // if a blocked date has been chosen, we cannot cancel a request
-                    foreach (DateTime d in monthCalendar1.SelectedDates)
+                    // Stores the visible month's picks so RequestedDates includes them alongside
+                    // those kept from other months.
+                    SaveSelection();
+
+                    // if a blocked date has been chosen, we cannot cancel a request; the picks of
+                    // every month are checked, each by the tag it had when its month was shown
+                    foreach (DateTime d in mSelection.Values.SelectMany(dates => dates))
                     {
-                        CellType ct = GetDateTag(d);
+                        CellType ct = mSavedTags[d];
 
                         // Only days tagged as approved leave or a pending request may be reversed.
                         // Untagged days read as None and are rejected too.
@@ -171,10 +176,6 @@ namespace QuaveNo.Views
                             return;
                         }
                     }
-
-                    // Stores the visible month's picks so RequestedDates includes them alongside
-                    // those kept from other months.
-                    SaveSelection();
 
                     if (MessageBox.Show("Are you sure you wish to cancel your leave requests on the chosen dates?", "Cancel Leave?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {
@@ -442,8 +443,8 @@ namespace QuaveNo.Views
 
                     monthCalendar1.AddDateInfo(info);
                 }
-
-                monthCalendar1.AddDateInfo(info);
+                else
+                    monthCalendar1.AddDateInfo(info);
             }
 
             DateTime startDate1 = new DateTime(monthCalendar1.ActiveMonth.Year, monthCalendar1.ActiveMonth.Month, 1);
@@ -583,8 +584,14 @@ namespace QuaveNo.Views
             foreach (DateTime date in monthCalendar1.SelectedDates)
             {
                 sel.Add(date);
+                mSavedTags[date] = GetDateTag(date);
             }
         }
+
+        /// <summary>
+        /// The tag each saved pick had while its month was drawn, for checking picks of other months.
+        /// </summary>
+        private readonly Dictionary<DateTime, CellType> mSavedTags = new Dictionary<DateTime, CellType>();
 
         private void RestoreSelection()
         {

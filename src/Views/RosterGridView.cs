@@ -217,9 +217,8 @@ namespace QuaveNo.Views
 		}
 
 		/// <summary>
-		/// Example: ShiftLength 510 with an 8.5 hour clock duration gives "8:30". Hours come from
-		/// Clock.Duration while minutes come from ShiftLength mod 60. A length of zero or less
-		/// shows "0:00".
+		/// Example: ShiftLength 510 gives "8:30"; hours and minutes both come from ShiftLength. A
+		/// length of zero or less shows "0:00".
 		/// </summary>
 		private static String GetShiftLength(RosterDetailSummary detail)
 		{
@@ -229,7 +228,7 @@ namespace QuaveNo.Views
 			{
 				// Assumes ShiftLength is in minutes.
 				computedMinutes =  detail.ShiftLength % 60;	// Remove Hours
-				computedLength = detail.Clock.Duration.Hours +":"+ computedMinutes.ToString("00");
+				computedLength = detail.ShiftLength / 60 +":"+ computedMinutes.ToString("00");
 			}
 			else{
 				computedLength = "0:00";
